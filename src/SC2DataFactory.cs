@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
+using SC2MapEditor;
 
 
     /// <summary>
@@ -46,7 +47,9 @@ using System.Windows.Forms;
         {
             this.TagName = Tag;
             this.Label = Label;
-            this.SupportedTypes = Types.Split(Utility.PipeSplit);
+            // An empty Types string leaves SupportedTypes null, so the tag matches on its name alone.
+            if (Types != "")
+                this.SupportedTypes = Types.Split(Utility.PipeSplit);
             this.EnumType = EnumType;
         }
     }
@@ -126,6 +129,7 @@ using System.Windows.Forms;
             PluralTags.Add("PlaneArray", "index");
             PluralTags.Add("EffectArray", "Reference");
             PluralTags.Add("AffectedUnitArray", "value");
+            PluralTags.Add("ResourceDropOff", "index");
 
             DisplayedTags = new Dictionary<string, List<EditTagData>>();
             DisplayedTags.Add("UnitData", new List<EditTagData>());
@@ -262,6 +266,11 @@ using System.Windows.Forms;
             return null;
         }
 
+
+        static public IEnumerable<string> GetSupportedData()
+        {
+            return SupportedData.Keys;
+        }
 
         static public bool DataSupported(string DataName)
         {
@@ -608,7 +617,8 @@ using System.Windows.Forms;
         }
 
         /// <summary>
-        /// Unit and Doodad attributes are created empty for the user to fill in. Scale starts at
+        /// Unit and Doodad attributes are created empty for the user to fill in, but for player,
+        /// which starts at "0" since Unit reads it as a number when the map is opened. Scale starts at
         /// "0, 0, 0" and rotate at "0". For example, x=10, y=20, z=0 gives position "10,20,0".
         /// </summary>
         static public Sc2EditorTreeNode AddNewObjectMode(Sc2EditorTreeNode ParentNode, string Type, float x, float y, float z)
@@ -621,6 +631,7 @@ using System.Windows.Forms;
                     XmlAttribute unitType = Doc.GetDocument().CreateAttribute("unitType");
                     NewNode.Attributes.Append(unitType);
                     XmlAttribute player = Doc.GetDocument().CreateAttribute("player");
+                    player.Value = "0";
                     NewNode.Attributes.Append(player);
                     break;
                 case "Doodad":

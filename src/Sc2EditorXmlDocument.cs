@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Xml;
+using SC2MapEditor;
 
 /// <summary>
 /// Indexes one XML data document. Entries maps each entry's id to its element. NodeMapper gives
@@ -207,7 +208,7 @@ public class Sc2EditorXmlDocument
         Changed = true;
     }
 
-    public XmlNode GetElement(string Name)
+    public XmlElement GetElement(string Name)
     {
         if (Entries.ContainsKey(Name))
             return Entries[Name];

@@ -108,8 +108,9 @@ using System.Security.Permissions;
             if (Icon != null)
                 Icon.Parent.Controls.Remove(Icon); //remove drawing icon control
 
-            // Marks the whole "Objects" data set as changed so the removal is picked up later; the
-            // bound object itself is not touched here.
+            XMLData.ParentNode.RemoveChild(XMLData); //remove element from XML
+            // Marks the whole "Objects" data set as changed so the removal is saved; the bound
+            // object itself is not touched here.
             EditorForm.GetForm().CurrentMap.GetGameData(ParentType).Changed = true; //flag XML as changed
         }
 

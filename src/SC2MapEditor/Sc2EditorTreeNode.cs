@@ -70,6 +70,7 @@ namespace SC2MapEditor
 		    // EnumType is set after UpdateField, which does not read it, so the order here has no
 		    // effect on the label.
 		    this.EnumType = Type;
+		    this.BuildDefaultContextMenu();
 		}
 
         public Sc2EditorTreeNode()
@@ -92,6 +93,7 @@ namespace SC2MapEditor
         public Sc2EditorTreeNode(string Label, string Value, Boolean Edit, object Type) : this(Label, Value, Edit)
         {
 			this.EnumType = Type;
+			this.BuildDefaultContextMenu();
         }
 
         /* Root node creator for Sc2 file */
@@ -103,9 +105,24 @@ namespace SC2MapEditor
             this.GalaxyFile = galaxyFile;
         }
 
-        /* Default context menu creation */
+        /* Default context menu creation: an enum field offers its members' StringValue (or name) */
         public void BuildDefaultContextMenu()
         {
+            Type Enumeration = this.EnumType as Type;
+            if (Enumeration == null || !Enumeration.IsEnum)
+                return;
+            this.ContextMenu = new ContextMenu();
+            foreach (string Name in Enum.GetNames(Enumeration))
+            {
+                object[] Values = Enumeration.GetField(Name).GetCustomAttributes(typeof(StringValueAttribute), false);
+                string Value = Values.Length > 0 ? ((StringValueAttribute)Values[0]).Value : Name;
+                this.ContextMenu.MenuItems.Add(Name, delegate(object sender, EventArgs ea)
+                {
+                    this.FieldValue = Value;
+                    this.Changed = true;
+                    this.UpdateField();
+                });
+            }
         }
 
         /* Binded object creation */

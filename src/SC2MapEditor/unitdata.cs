@@ -727,7 +727,7 @@ namespace SC2MapEditor
             set { _DeathTime_ = value; }
         }
         /// <summary>
-        /// This is edited in the grid but not saved back anywhere in this class. SetStringData
+        /// Edited in the grid, this goes into the string table through UpdateElement. SetStringData
         /// replaces the value on each load.
         /// </summary>
         [Category(" ")]
@@ -903,6 +903,21 @@ namespace SC2MapEditor
                 _CostResource.data.Clear();
         }
         
+        /// <summary>
+        /// The game strings live in the string table, not in the unit's element, so a changed one
+        /// is set there.
+        /// </summary>
+        public override void UpdateElement()
+        {
+            base.UpdateElement();
+            if (GameName != Sc2EditorStringManager.GetUnitName(id))
+                Sc2EditorStringManager.SetUnitName(id, GameName);
+            if (GameTooltip != Sc2EditorStringManager.GetButtonTooltip(id))
+                Sc2EditorStringManager.SetButtonTooltip(id, GameTooltip);
+            if (GameHotkey != Sc2EditorStringManager.GetButtonHotkey(id))
+                Sc2EditorStringManager.SetButtonHotkey(id, GameHotkey);
+        }
+
         public void SetStringData()
         {
             // All three display strings are looked up by the unit's id and overwritten on every
