@@ -23,6 +23,7 @@ namespace SC2MapEditor
         private TextBox ScriptView;
         private Sc2EditorTreeNode ObjectsNode;  // category node of the placed objects
         private Point MapClick;                 // last mouse position on the map view
+        private bool SettingStrings;            // the strings view is being filled from the table
 
         public Settings Settings { get; private set; }
 
@@ -89,7 +90,7 @@ namespace SC2MapEditor
             StringsView = NewTextView("StringsView");
             StringsView.TextChanged += delegate(object sender, EventArgs e)
             {
-                if (StringsView.Modified)
+                if (!SettingStrings)
                     Sc2EditorStringManager.Text = StringsView.Text;
             };
             ScriptView = NewTextView("ScriptView");
@@ -240,7 +241,9 @@ namespace SC2MapEditor
 
         public void SetStringText(string Text)
         {
+            SettingStrings = true;
             StringsView.Text = Text;
+            SettingStrings = false;
         }
     }
 }

@@ -82,11 +82,12 @@ namespace SC2MapEditor
         }
 
         /// <summary>
-        /// The Add button creates items of the list's element type.
+        /// The Add button creates items of the list's element type. Mono's base constructor asks
+        /// for it before item_type is set, and the base finds the same type from the list then.
         /// </summary>
         protected override Type CreateCollectionItemType()
         {
-            return item_type;
+            return item_type ?? base.CreateCollectionItemType();
         }
 
 
@@ -101,11 +102,11 @@ namespace SC2MapEditor
         public override void PaintValue(PaintValueEventArgs e)
         {
             Rectangle r = e.Bounds;
-            SC2PropertyInterface spi = e.Context.PropertyDescriptor.GetValue(e.Context.Instance) as SC2PropertyInterface;
+            // Mono's grid paints with no Context, so the value comes from the event itself.
+            SC2PropertyInterface spi = e.Value as SC2PropertyInterface;
             if (spi != null && spi.IsChanged())
             {
                 e.Graphics.FillRectangle(Brushes.Red, r);
-                e.Graphics.DrawString("this is a string!", SystemFonts.DefaultFont, Brushes.Red, r.Right + 5, r.Top);
             }
             else
                 base.PaintValue(e);

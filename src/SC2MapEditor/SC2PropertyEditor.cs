@@ -17,7 +17,7 @@ namespace SC2MapEditor
 
         public override void PaintValue(PaintValueEventArgs e)
         {
-            SC2PropertyInterface spi = e.Context.PropertyDescriptor.GetValue(e.Context.Instance) as SC2PropertyInterface;
+            SC2PropertyInterface spi = e.Value as SC2PropertyInterface;
             if (spi != null && spi.IsChanged())
                 e.Graphics.FillRectangle(Brushes.Red, e.Bounds);
             else
