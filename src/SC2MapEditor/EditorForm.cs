@@ -225,9 +225,9 @@ namespace SC2MapEditor
         /// </summary>
         private void DataTree_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            e.CancelEdit = true;
             if (e.Label == null)
                 return;
+            e.CancelEdit = true;
             Sc2EditorTreeNode Node = (Sc2EditorTreeNode)e.Node;
             Node.FieldValue = e.Label.StartsWith(Node.FieldLabel + ":") ? e.Label.Substring(Node.FieldLabel.Length + 1) : e.Label;
             Node.Changed = true;
