@@ -6,8 +6,8 @@ using System.IO;
 namespace SC2MapEditor
 {
     /// <summary>
-    /// Process-wide table of localized strings, one key=value line each. Entries are never removed,
-    /// and only those marked InMap are written out.
+    /// Table of the open map's localized strings, one key=value line each. Init starts it empty for
+    /// each map, and only entries marked InMap are written out.
     /// </summary>
     static class Sc2EditorStringManager
     {
@@ -85,6 +85,7 @@ namespace SC2MapEditor
         /// </summary>
         public static void Init(Byte[] FileData, Byte[] BaseFileData)
         {
+            Data.Clear();
             MemoryStream BaseStream = new MemoryStream(BaseFileData);
             TextReader Reader = new StreamReader(BaseStream);
             ParseText(Reader, false);

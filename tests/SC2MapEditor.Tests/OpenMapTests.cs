@@ -89,6 +89,26 @@ namespace SC2MapEditor.Tests
         }
 
         [Fact]
+        public void OpeningASecondMapDropsTheFirstMapsStrings()
+        {
+            const string StringsFile = "enUS.SC2Data\\LocalizedData\\GameStrings.txt";
+            string First = Editor.CopySample();
+            File.WriteAllText(Path.Combine(First, "enUS.SC2Data", "LocalizedData", "GameStrings.txt"), "Unit/Name/Zealot=Zealot\r\n");
+            string Second = Editor.CopySample();
+            EditorForm Form = Editor.Open(First);
+            Form.OpenMap(Second);
+            Assert.DoesNotContain("Zealot", Editor.Get<TextBox>(Form, "StringsView").Text);
+            Editor.Get<TreeView>(Form, "DataTree").SelectedNode = Editor.Node(Form, "UnitData", "Marine");
+            UnitData Marine = (UnitData)Editor.Get<PropertyGrid>(Form, "DataGrid").SelectedObject;
+            Marine.GameName = "Space Marine";
+            Editor.Raise(Editor.Get<PropertyGrid>(Form, "DataGrid"), "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, null));
+            Form.Menu.MenuItems[0].MenuItems[1].PerformClick();
+            string Saved = Editor.ReadMapFile(Second, StringsFile);
+            Assert.Contains("Unit/Name/Marine=Space Marine", Saved);
+            Assert.DoesNotContain("Zealot", Saved);
+        }
+
+        [Fact]
         public void UnknownTagIsLoggedAndReloadDoesNotRepeatListEntries()
         {
             XmlDocument Doc = new XmlDocument();
