@@ -236,6 +236,7 @@ using SC2MapEditor;
             // under the clicked tree node.
             Doc.AddNewSubNode(Node.EntryName, NewElement);
             Node.Nodes.Add(new Sc2EditorTreeNode(FieldLabel,FieldValue, Doc.GetNodeID(NewElement, EntryName), AttrList[0], DataName, EntryName));
+            SC2MapEditor.EditorForm.GetForm().ReloadEntry(Node);
         }
 
         /// <summary>

@@ -23,6 +23,7 @@ namespace SC2MapEditor
         private TextBox ScriptView;
         private Sc2EditorTreeNode ObjectsNode;  // category node of the placed objects
         private Point MapClick;                 // last mouse position on the map view
+        private Sc2EditorTreeNode GridNode;     // tree node bound to the object in the grid
         private bool SettingStrings;            // the strings view is being filled from the table
 
         public Settings Settings { get; private set; }
@@ -72,7 +73,7 @@ namespace SC2MapEditor
             DataGrid = new PropertyGrid();
             DataGrid.Name = "DataGrid";
             DataGrid.Dock = DockStyle.Fill;
-            DataGrid.PropertyValueChanged += delegate(object sender, PropertyValueChangedEventArgs e) { ((BaseData)DataGrid.SelectedObject).UpdateElement(); };
+            DataGrid.PropertyValueChanged += DataGrid_PropertyValueChanged;
 
             MapView = new Panel();
             MapView.Name = "MapView";
@@ -211,7 +212,10 @@ namespace SC2MapEditor
         {
             Sc2EditorTreeNode Node = (Sc2EditorTreeNode)e.Node;
             if (Node.BoundObject != null)
+            {
+                GridNode = Node;
                 BindPropertyGrid(Node.BoundObject);
+            }
             if (Node.GalaxyFile != null)
             {
                 ScriptView.Text = Node.GalaxyFile.Text;
@@ -232,6 +236,40 @@ namespace SC2MapEditor
             Node.FieldValue = e.Label.StartsWith(Node.FieldLabel + ":") ? e.Label.Substring(Node.FieldLabel.Length + 1) : e.Label;
             Node.Changed = true;
             Node.UpdateField();
+        }
+
+        /// <summary>
+        /// Writes the grid's object into its element, then builds the entry's field nodes again as
+        /// OpenMap does, since a written list has new elements. Placed objects have no field nodes.
+        /// </summary>
+        private void DataGrid_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
+        {
+            BaseData Data = (BaseData)DataGrid.SelectedObject;
+            Data.UpdateElement();
+            if (Data is ObjectData)
+                return;
+            TreeNodeCollection Fields = SC2DataFactory.GetNode(Data.XMLData, Data.ParentType).Nodes;
+            TreeNode[] Built = new TreeNode[Fields.Count];
+            Fields.CopyTo(Built, 0);
+            Fields.Clear();
+            DataTree.SelectedNode = GridNode;
+            GridNode.Nodes.Clear();
+            GridNode.Nodes.AddRange(Built);
+        }
+
+        /// <summary>
+        /// After a tree edit, the entry's object, bound to the node or to the nearest node above it,
+        /// is parsed again from its element, and the grid shows its values anew.
+        /// </summary>
+        public void ReloadEntry(TreeNode Node)
+        {
+            while (Node != null && ((Sc2EditorTreeNode)Node).BoundObject == null)
+                Node = Node.Parent;
+            if (Node == null)
+                return;
+            BaseData Data = (BaseData)((Sc2EditorTreeNode)Node).BoundObject;
+            Data.Reload(Data.XMLData);
+            DataGrid.Refresh();
         }
 
         public void BindPropertyGrid(object Object)

@@ -76,10 +76,10 @@ namespace SC2MapEditor
         }
 
         /// <summary>
-        /// Only the starting resource and starting unit lists are emptied before reparsing. Other
+        /// The lists are emptied before reparsing, so their entries are not added twice. Other
         /// properties keep their objects.
         /// </summary>
-        public void Reload(XmlElement Data)
+        public override void Reload(XmlElement Data)
         {
             ClearArrays();
             parseElement(Data);
@@ -97,6 +97,14 @@ namespace SC2MapEditor
             if (_StartingUnitArray != null)
             {
                 _StartingUnitArray.data.Clear();
+            }
+            if (_Flags != null)
+            {
+                _Flags.data.Clear();
+            }
+            if (_ShowResource != null)
+            {
+                _ShowResource.data.Clear();
             }
         }
 

@@ -148,7 +148,10 @@ namespace SC2MapEditor
 			if(this.ObjectRef != -1)
 			{
 				if(this.Changed)
+				{
 					EditorForm.GetForm().CurrentMap.GetGameData(this.DataName).UpdateNode(this);
+					EditorForm.GetForm().ReloadEntry(this);
+				}
 			}
 		}
     }

@@ -193,6 +193,33 @@ namespace SC2MapEditor.Tests
             Assert.Single(SelectMarine(Form)._CardLayouts.data);
         }
 
+        /// <summary>
+        /// The tree's field nodes point at the elements a grid edit wrote, and the grid shows what a
+        /// tree edit wrote, so neither edit undoes the other.
+        /// </summary>
+        [Fact]
+        public void TreeAndGridEditsOfOneEntryKeepEachOther()
+        {
+            string Map = Editor.CopySample();
+            EditorForm Form = Editor.Open(Map);
+            UnitData Marine = SelectMarine(Form);
+            Marine._CostResource.SetData(new List<UnitCostResource> { new UnitCostResource { index = UnitResource.Minerals, value = 90 }, new UnitCostResource { index = UnitResource.Vespene, value = 25 } });
+            Editor.Raise(Editor.Get<PropertyGrid>(Form, "DataGrid"), "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, null));
+            EditLabel(Form, Editor.Node(Form, "UnitData", "Marine", "Cost: Minerals:90"), "Cost: Minerals:150");
+            Form.Menu.MenuItems[0].MenuItems[1].PerformClick();
+            Form.Dispose();
+            Form = Editor.Open(Map, true);
+            Marine = SelectMarine(Form);
+            EditLabel(Form, Editor.Node(Form, "UnitData", "Marine", "MaxLife:45"), "MaxLife:120");
+            Assert.Equal(120f, Marine._LifeMax.data);
+            GridEdit(Form, Marine, "GameName", "Space Marine");
+            Form = Editor.SaveAndReopen(Form, Map);
+            Editor.Node(Form, "UnitData", "Marine", "Cost: Minerals:150");
+            Editor.Node(Form, "UnitData", "Marine", "Cost: Vespene:25");
+            Editor.Node(Form, "UnitData", "Marine", "MaxLife:120");
+            Assert.Equal("Space Marine", SelectMarine(Form).GameName);
+        }
+
         [Fact]
         public void SaveWritesChangedDocumentsOnlyAndBaseOnesIntoTheMap()
         {

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -117,6 +119,15 @@ namespace SC2MapEditor.Tests
             Probe.Reload((XmlElement)Doc.DocumentElement.FirstChild);
             Assert.Single(Probe._CostResource.data);
             Assert.Single(Probe._FlagArray.data);
+            // A race reloads through BaseData, as a tree edit reloads it.
+            Doc.LoadXml("<Catalog><CRace id=\"Prot\"><ShowResource index=\"Minerals\" value=\"1\"/><StartingResource index=\"Minerals\" value=\"50\"/></CRace></Catalog>");
+            BaseData Race = (BaseData)Activator.CreateInstance(typeof(BaseData).Assembly.GetType("SC2MapEditor.RaceData"), Doc.DocumentElement.FirstChild);
+            Race.Reload((XmlElement)Doc.DocumentElement.FirstChild);
+            foreach (string List in new[] { "_ShowResource", "_StartingResource" })
+            {
+                object Property = Race.GetType().GetProperty(List).GetValue(Race, null);
+                Assert.Single((IList)Property.GetType().GetProperty("data").GetValue(Property, null));
+            }
             Assert.Contains("Unsupported XML tag: NoSuchTag in Probe", File.ReadAllText("log.txt"));
         }
     }
