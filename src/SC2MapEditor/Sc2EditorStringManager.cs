@@ -68,8 +68,8 @@ namespace SC2MapEditor
         }
 
         /// <summary>
-        /// Assigning Text reparses it with every key in it marked InMap, and flags the table as
-        /// changed.
+        /// Assigning Text reparses it: the keys in it, and only those, are marked InMap, and the
+        /// table is flagged as changed.
         /// </summary>
         public static string Text
         { set { 
@@ -99,6 +99,8 @@ namespace SC2MapEditor
 
         public static void RefreshData()
         {
+            foreach (StringEntry Entry in Data.Values)
+                Entry.InMap = false;
             TextReader Reader = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes(Text)));
             ParseText(Reader, true);
         }
@@ -161,7 +163,8 @@ namespace SC2MapEditor
 }
 
 /// <summary>
-/// InMap starts false, so an entry is left out of OutString until a map line or SetString sets it.
+/// InMap starts false, so an entry is left out of OutString until a map line or SetString sets it,
+/// and again once its line is gone from the assigned Text.
 /// </summary>
 public class StringEntry
 {

@@ -169,6 +169,20 @@ namespace SC2MapEditor.Tests
             Assert.Contains("Unit/Name/Zealot=Zealot", Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt"));
         }
 
+        [Fact]
+        public void LineDeletedInTheStringsViewStaysOutAfterAGridNameEdit()
+        {
+            string Map = Editor.CopySample();
+            EditorForm Form = Editor.Open(Map);
+            TextBox Strings = Editor.Get<TextBox>(Form, "StringsView");
+            Strings.Text = Strings.Text.Replace("Button/Hotkey/Marine=A", "");
+            GridEdit(Form, SelectMarine(Form), "GameName", "Space Marine");
+            Form.Menu.MenuItems[0].MenuItems[1].PerformClick();
+            string Saved = Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt");
+            Assert.Contains("Unit/Name/Marine=Space Marine", Saved);
+            Assert.DoesNotContain("Button/Hotkey/Marine", Saved);
+        }
+
         /// <summary>
         /// A list of an enum is one element per item with index and value="1"; a list of a class is
         /// one element per item, its list properties as child elements; both replace what was there.
