@@ -177,7 +177,7 @@ namespace SC2MapEditor.Tests
             TextBox Strings = Editor.Get<TextBox>(Form, "StringsView");
             Strings.Text = Strings.Text.Replace("Button/Hotkey/Marine=A", "");
             GridEdit(Form, SelectMarine(Form), "GameName", "Space Marine");
-            Form.Menu.MenuItems[0].MenuItems[1].PerformClick();
+            Form = Editor.SaveAndReopen(Form, Map);
             string Saved = Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt");
             Assert.Contains("Unit/Name/Marine=Space Marine", Saved);
             Assert.DoesNotContain("Button/Hotkey/Marine", Saved);
