@@ -101,7 +101,7 @@ namespace SC2MapEditor
         {
             foreach (StringEntry Entry in Data.Values)
                 Entry.InMap = false;
-            TextReader Reader = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes(Text)));
+            TextReader Reader = new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(Text)));
             ParseText(Reader, true);
         }
 
@@ -112,9 +112,9 @@ namespace SC2MapEditor
                 string xml = Reader.ReadLine();
                 if (xml == null) break;
                 // Blank lines and lines without '=' are skipped. For a repeated key the last line
-                // wins.
+                // wins. The value is all after the first '=', further ones included.
                 if (xml == "" || !xml.Contains("=")) continue;
-                string[] Values = xml.Split(Utility.EqualsSplit);
+                string[] Values = xml.Split(Utility.EqualsSplit, 2);
                 if (!Data.ContainsKey(Values[0]))
                     Data[Values[0]] = new StringEntry(Values[0], Values[1]);
                 Data[Values[0]].Value = Values[1];
@@ -152,12 +152,12 @@ namespace SC2MapEditor
         }
 
         /// <summary>
-        /// Reparses Text before encoding. Encoding.ASCII writes any non-ASCII character as '?'.
+        /// Reparses Text before encoding it as UTF-8.
         /// </summary>
         public static byte[] GetData()
         {
             RefreshData();
-            return Encoding.ASCII.GetBytes(Text);
+            return Encoding.UTF8.GetBytes(Text);
         }
     }
 }

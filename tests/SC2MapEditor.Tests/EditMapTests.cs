@@ -164,9 +164,9 @@ namespace SC2MapEditor.Tests
             EditorForm Form = Editor.Open(Map);
             TextBox Strings = Editor.Get<TextBox>(Form, "StringsView");
             Strings.SelectionStart = Strings.TextLength;
-            Strings.Paste("Unit/Name/Zealot=Zealot\r\n");
+            Strings.Paste("Unit/Name/Zealot=Zélote\r\n");
             Form = Editor.SaveAndReopen(Form, Map);
-            Assert.Contains("Unit/Name/Zealot=Zealot", Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt"));
+            Assert.Contains("Unit/Name/Zealot=Zélote", Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt"));
         }
 
         [Fact]
@@ -175,11 +175,13 @@ namespace SC2MapEditor.Tests
             string Map = Editor.CopySample();
             EditorForm Form = Editor.Open(Map);
             TextBox Strings = Editor.Get<TextBox>(Form, "StringsView");
-            Strings.Text = Strings.Text.Replace("Button/Hotkey/Marine=A", "");
+            // The hotkey line goes, and a line whose value holds '=' comes in.
+            Strings.Text = Strings.Text.Replace("Button/Hotkey/Marine=A", "Button/Name/Marine=<c val=\"ff8000\">Élite</c>");
             GridEdit(Form, SelectMarine(Form), "GameName", "Space Marine");
             Form = Editor.SaveAndReopen(Form, Map);
             string Saved = Editor.ReadMapFile(Map, "enUS.SC2Data\\LocalizedData\\GameStrings.txt");
             Assert.Contains("Unit/Name/Marine=Space Marine", Saved);
+            Assert.Contains("Button/Name/Marine=<c val=\"ff8000\">Élite</c>", Saved);
             Assert.DoesNotContain("Button/Hotkey/Marine", Saved);
         }
 
