@@ -35,9 +35,8 @@ namespace SC2MapEditor
         public static byte[] ToByteArray(this XmlDocument Doc)
         {
             MemoryStream Stream = new MemoryStream();
-            // ASCII encoding turns any character outside 0–127 into '?', so non-ASCII text in the
-            // document does not survive.
-            XmlWriter W = new XmlTextWriter(Stream, Encoding.ASCII);
+            // UTF-8 without a byte order mark, so non-ASCII text in the document survives.
+            XmlWriter W = new XmlTextWriter(Stream, new UTF8Encoding(false));
             Doc.WriteTo(W);
             // Closing flushes the writer into the stream; reading the array before this could
             // return incomplete bytes.

@@ -115,9 +115,11 @@ namespace SC2MapEditor.Tests
                 UnitData Marine = SelectMarine(Form);
                 Marine._Speed.data = 3f; // set, but not marked changed
                 GridEdit(Form, Marine, "_LifeMax", "80");
+                GridEdit(Form, Marine, "_Description", "Infanterie légère");
                 Form = Editor.SaveAndReopen(Form, Map);
                 Marine = SelectMarine(Form);
                 Assert.Equal(80f, Marine._LifeMax.data);
+                Assert.Equal("Infanterie légère", Marine._Description.data);
                 Assert.Equal(Complete ? 3f : 2.25f, Marine._Speed.data);
             }
         }
