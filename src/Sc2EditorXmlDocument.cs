@@ -183,14 +183,14 @@ public class Sc2EditorXmlDocument
         Entries[EntryName].RemoveChild(Node);
     }
 
-    public void RemoveSubNodes(XmlElement Node, string EntryName)
+    public void RemoveSubNodes(XmlNode Node, string EntryName)
     {
         if (NodeMapper[EntryName].ContainsKey(Node))
         {
             NodeMapper[EntryName].Remove(Node);
         }
 
-        foreach (XmlElement node in Node.ChildNodes)
+        foreach (XmlNode node in Node.ChildNodes)
         {
             RemoveSubNodes(node, EntryName);
         }

@@ -195,6 +195,8 @@ namespace SC2MapEditor.Tests
         public void ListsAreWrittenBackInPlaceOfTheirElements()
         {
             string Map = Editor.CopySample();
+            // A comment inside a list element that the write replaces.
+            File.WriteAllText(Path.Combine(Map, "Base.SC2Data", "GameData", "UnitData.xml"), Editor.ReadMapFile(Map, UnitFile).Replace("<CardLayouts CardId=\"Card\">", "<CardLayouts CardId=\"Card\"><!-- main card -->"));
             EditorForm Form = Editor.Open(Map);
             UnitData Marine = SelectMarine(Form);
             Marine._FlagArray.SetData(new List<UnitFlagList> { UnitFlagList.Worker });
