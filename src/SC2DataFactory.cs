@@ -618,9 +618,10 @@ using SC2MapEditor;
         }
 
         /// <summary>
-        /// Unit and Doodad attributes are created empty for the user to fill in, but for player,
-        /// which starts at "0" since Unit reads it as a number when the map is opened. Scale starts at
-        /// "0, 0, 0" and rotate at "0". For example, x=10, y=20, z=0 gives position "10,20,0".
+        /// Unit, Doodad and Point attributes are created empty for the user to fill in, but for
+        /// player, which starts at "0" since Unit reads it as a number when the map is opened. Scale
+        /// starts at "0, 0, 0" and rotate at "0". For example, x=10.5, y=20, z=0 gives position
+        /// "10.5,20,0" in any culture.
         /// </summary>
         static public Sc2EditorTreeNode AddNewObjectMode(Sc2EditorTreeNode ParentNode, string Type, float x, float y, float z)
         {
@@ -640,14 +641,14 @@ using SC2MapEditor;
                     NewNode.Attributes.Append(type);
                     break;
                 case "Point":
-                    XmlAttribute name = Doc.GetDocument().CreateAttribute("type");
+                    XmlAttribute name = Doc.GetDocument().CreateAttribute("name");
                     NewNode.Attributes.Append(name);
                     XmlAttribute flag = Doc.GetDocument().CreateAttribute("type");
                     NewNode.Attributes.Append(flag);
                     break;
             }
             XmlAttribute position = Doc.GetDocument().CreateAttribute("position");
-            position.Value = string.Format("{0},{1},{2}", x, y, z);
+            position.Value = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", x, y, z);
             XmlAttribute scale = Doc.GetDocument().CreateAttribute("scale");
             scale.Value = "0, 0, 0";
             XmlAttribute rotate = Doc.GetDocument().CreateAttribute("rotate");

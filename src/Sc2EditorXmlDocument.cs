@@ -110,10 +110,10 @@ public class Sc2EditorXmlDocument
                 {
                     string id = item.Attributes["id"].Value;
                     // Checks whether the list of names holds "Point", not whether this entry is a
-                    // Point.
-                    if (ExtraEntryNames.Contains("Point"))
+                    // Point. An id that is not a number is left out of MaxID.
+                    int idInt;
+                    if (ExtraEntryNames.Contains("Point") && int.TryParse(id, out idInt))
                     {
-                        int idInt = int.Parse(id);
                         if (idInt > MaxID)
                         {
                             // Keeps MaxID one past the largest numeric id seen.
@@ -170,9 +170,8 @@ public class Sc2EditorXmlDocument
         NodeMapper[EntryName].Add(Node, count++);
         MapNodes(Node, NodeMapper[EntryName], ref count);
         MaxNode[Node.Attributes["id"].Value] = count + 1;
-        // Attaches to the document's second child, which assumes a declaration comes first and the
-        // root second.
-        Document.ChildNodes[1].AppendChild(Node);
+        // Attaches to the root element, whether or not a declaration or comment comes before it.
+        Document.DocumentElement.AppendChild(Node);
         Changed = true;
     }
 

@@ -405,6 +405,8 @@ using System.Security.Permissions;
             _position.data = Position;
             _scale = new SC2Property<string>();
             _scale.data = "1,1,1";
+            _type = new SC2Property<string>();
+            _type.data = Type;
             XMLtagName = "Doodad";
         }
 

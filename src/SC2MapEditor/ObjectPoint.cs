@@ -58,8 +58,8 @@ namespace SC2MapEditor
     }
 
     /// <summary>
-    /// Builds a new point in code rather than from XML. Only position and scale are set, the other
-    /// properties stay null, and the XML tag is "Point".
+    /// Builds a new point in code rather than from XML. Only position, scale and type are set, the
+    /// other properties stay null, and the XML tag is "Point".
     /// </summary>
     public ObjectPoint(string ID, string Position, string Type)
     {
@@ -71,6 +71,9 @@ namespace SC2MapEditor
       _scale = new SC2Property<string>();
       // Default scale of 1 on each of the three axes, written as comma-separated text.
       _scale.data = "1,1,1";
+
+      _type = new SC2Property<string>();
+      _type.data = Type;
 
       XMLtagName = "Point";
       

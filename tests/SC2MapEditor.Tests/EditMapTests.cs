@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using SC2MapEditor;
 using Xunit;
@@ -94,12 +96,18 @@ namespace SC2MapEditor.Tests
         public void MapClickAddsAnObjectWhereItWasClicked()
         {
             string Map = Editor.CopySample();
+            // Objects without an XML declaration: the new object still goes under the root.
+            File.WriteAllText(Path.Combine(Map, "Objects"), Editor.ReadMapFile(Map, "Objects").Replace("<?xml version=\"1.0\" encoding=\"utf-8\"?>", ""));
             EditorForm Form = Editor.Open(Map);
             Panel MapView = Editor.Get<Panel>(Form, "MapView");
-            Editor.Raise(MapView, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 100, 60, 0));
-            Editor.Click(MapView.ContextMenu, "Unit");
+            // A decimal comma in the culture does not reach the position.
+            CultureInfo Culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Editor.Raise(MapView, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 101, 62, 0));
+            try { Editor.Click(MapView.ContextMenu, "Unit"); }
+            finally { Thread.CurrentThread.CurrentCulture = Culture; }
             Assert.Equal(4, MapView.Controls.Count);
-            Editor.Node(Form, "Objects", "Unit", "Unit 5", "Position:25,15,0");
+            Editor.Node(Form, "Objects", "Unit", "Unit 5", "Position:25.25,15.5,0");
             Form = Editor.SaveAndReopen(Form, Map);
             Assert.Equal(2, Editor.Node(Form, "Objects", "Unit").Nodes.Count);
             Assert.Equal(4, Editor.Get<Panel>(Form, "MapView").Controls.Count);

@@ -70,13 +70,16 @@ namespace SC2MapEditor.Tests
         [Fact]
         public void MapViewDrawsEachObjectAsItsIcon()
         {
-            EditorForm Form = Editor.Open(Editor.CopySample());
+            string Map = Editor.CopySample();
+            // An id that is no number is read as the others.
+            File.WriteAllText(Path.Combine(Map, "Objects"), Editor.ReadMapFile(Map, "Objects").Replace("<Doodad id=\"3\"", "<Doodad id=\"D3\""));
+            EditorForm Form = Editor.Open(Map);
             Assert.Equal(3, Editor.Get<Panel>(Form, "MapView").Controls.Count);
             Unit Marine = (Unit)Editor.Node(Form, "Objects", "Unit", "Marine 1").BoundObject;
             Assert.Equal(new Point(40 * Sc2EditorMap.Scale, 30 * Sc2EditorMap.Scale), Marine.Icon.Location);
             Assert.Equal("HeightAbsolute", Marine._Flag.data[0].index);
             Editor.Node(Form, "Objects", "Point", "Start Location");
-            Editor.Node(Form, "Objects", "Doodad", "Rocks 3");
+            Editor.Node(Form, "Objects", "Doodad", "Rocks D3");
         }
 
         [Fact]
