@@ -49,8 +49,8 @@ namespace SC2MapEditor
 
         /// <summary>
         /// Fills the SC2Property named "_" + each child's tag: a scalar from the child's value
-        /// attribute, a list of an enum from its index attribute, and a list of a class with one
-        /// item per child. A list is created when null and added to otherwise. Values are set
+        /// attribute, a list of an enum from its index attribute, but for a flag cleared with
+        /// value="0", and a list of a class with one item per child. A list is created when null and added to otherwise. Values are set
         /// without SetData, so parsed values do not read as changed.
         /// </summary>
         public void parseElement(XmlElement data)
@@ -79,7 +79,8 @@ namespace SC2MapEditor
                     {
                         if (dataProperty.GetValue(prop, null) == null)
                             dataProperty.SetValue(prop, Activator.CreateInstance(type), null);
-                        ((IList)dataProperty.GetValue(prop, null)).Add(ReadItem(type.GetGenericArguments()[0], (XmlElement)child));
+                        if (!IsCleared(type.GetGenericArguments()[0], child))
+                            ((IList)dataProperty.GetValue(prop, null)).Add(ReadItem(type.GetGenericArguments()[0], (XmlElement)child));
                     }
                     else if (((XmlElement)child).HasAttribute("value"))
                     {
@@ -121,6 +122,14 @@ namespace SC2MapEditor
             return item;
         }
 
+        /// <summary>
+        /// An enum item whose element has value="0" clears that flag rather than setting it.
+        /// </summary>
+        private static bool IsCleared(Type type, XmlNode element)
+        {
+            return type.IsEnum && ((XmlElement)element).GetAttribute("value") == "0";
+        }
+
         private static object ConvertValue(Type type, string value)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
@@ -132,7 +141,8 @@ namespace SC2MapEditor
         /// <summary>
         /// Writes the grid's values back into the element and sets its document's Changed: the
         /// SC2Property values marked Changed, or every one that is set when CreateCompleteXML is
-        /// on. A list replaces the child elements of its tag.
+        /// on. A list replaces the child elements of its tag, but for the flags cleared there that it
+        /// does not set.
         /// </summary>
         public virtual void UpdateElement()
         {
@@ -150,11 +160,19 @@ namespace SC2MapEditor
                 }
                 else if (prop.GetData() is IList)
                 {
+                    Type type = p.PropertyType.GetGenericArguments()[0].GetGenericArguments()[0];
+                    List<XmlNode> cleared = new List<XmlNode>();
                     XmlNode old;
                     while ((old = XMLData.GetChild(name)) != null)
+                    {
                         Doc.RemoveNode((XmlElement)old, id);
+                        if (IsCleared(type, old) && !((IList)prop.GetData()).Contains(Enum.Parse(type, old.Attributes["index"].Value)))
+                            cleared.Add(old);
+                    }
                     foreach (object item in (IList)prop.GetData())
                         Doc.AddNewSubNode(id, WriteItem(name, item));
+                    foreach (XmlNode item in cleared)
+                        Doc.AddNewSubNode(id, (XmlElement)item);
                 }
                 else
                 {

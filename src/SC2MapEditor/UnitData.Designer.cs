@@ -1445,7 +1445,9 @@ namespace SC2MapEditor
                     }
                     else if (p.PropertyType.IsGenericType)
                     {
-                        //creating a list
+                        //creating a list; value 0 clears an inherited flag, so it is not added
+                        if (node.Attributes["value"] != null && node.Attributes["value"].Value == "0")
+                            continue;
                         Type itemtype = p.PropertyType.GetGenericArguments()[0];
                         Object value = Enum.Parse(itemtype, node.Attributes["index"].Value);
                         ((System.Collections.IList)p.GetValue(this, null)).Add(value);
@@ -1505,6 +1507,10 @@ namespace SC2MapEditor
                         node.Attributes.Append(nodea);
                         unit.AppendChild(node);
                     }
+                    // flags cleared in the source with value 0 stay cleared unless set again
+                    foreach (XmlElement old in XMLData.SelectNodes(property.Name.Substring(1) + "[@value='0']"))
+                        if (!list.Contains(Enum.Parse(itemtype, old.GetAttribute("index"))))
+                            unit.AppendChild(old.CloneNode(true));
                 }
             }
             return unit;

@@ -65,9 +65,16 @@ namespace SC2MapEditor.Tests
             EditorForm Form = Editor.Open(Map);
             Editor.Click(Editor.Node(Form, "UnitData", "Marine", "Race:Terr").ContextMenu, "Prot");
             Editor.Click(Editor.Node(Form, "UnitData", "Marine", "Light:1").ContextMenu, "False");
+            // Light="0" clears the attribute: the grid leaves it out, and a grid edit of the list
+            // keeps it cleared.
+            UnitData Marine = SelectMarine(Form);
+            Assert.Equal(new List<UnitAttributes> { UnitAttributes.Biological }, Marine._Attributes.data);
+            Marine._Attributes.SetData(new List<UnitAttributes> { UnitAttributes.Armored });
+            Editor.Raise(Editor.Get<PropertyGrid>(Form, "DataGrid"), "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, null));
             Form = Editor.SaveAndReopen(Form, Map);
             Editor.Node(Form, "UnitData", "Marine", "Race:Prot");
             Editor.Node(Form, "UnitData", "Marine", "Light:0");
+            Editor.Node(Form, "UnitData", "Marine", "Armored:1");
         }
 
         [Fact]
