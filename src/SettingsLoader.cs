@@ -77,10 +77,10 @@ public static class SettingsLoader
             while (line != null)
             {
                 // The key is the text before the first '=' and the value the text after it. A line
-                // with no '=' throws here, which ends reading. Keys read before that line are
-                // kept.
-                string[] split = line.Split(EqualSplit);
-                Settings[split[0]] = split[1];
+                // with no '=', a blank one too, is skipped.
+                string[] split = line.Split(EqualSplit, 2);
+                if (split.Length == 2)
+                    Settings[split[0]] = split[1];
                 line = reader.ReadLine();
             }
         }

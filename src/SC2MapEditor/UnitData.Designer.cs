@@ -1466,14 +1466,22 @@ namespace SC2MapEditor
             XmlElement unit = doc.CreateElement("CUnit");
             unit.Attributes.Append(doc.CreateAttribute("id"));
             unit.Attributes["id"].Value = this._id;
-            unit.Attributes.Append(doc.CreateAttribute("parent"));
-            unit.Attributes["parent"].Value = this._parent;
+            if (this._parent != null)
+            {
+                unit.Attributes.Append(doc.CreateAttribute("parent"));
+                unit.Attributes["parent"].Value = this._parent;
+            }
 
             Type type = this.GetType();
             PropertyInfo[] properties = type.GetProperties();
             foreach (PropertyInfo property in properties)
             {
-                if (property.GetValue(this, null) == null)
+                // id and parent, read-only, are written as attributes above
+                if (property.GetValue(this, null) == null || !property.CanWrite)
+                    continue;
+                // a number or enum absent from the source and still zero is left to the parent
+                else if (property.PropertyType.IsValueType && XMLData[property.Name.Substring(1)] == null
+                    && property.GetValue(this, null).Equals(Activator.CreateInstance(property.PropertyType)))
                     continue;
                 else if (property.PropertyType == typeof(string)
                     || property.PropertyType == typeof(float))
