@@ -50,8 +50,9 @@ namespace SC2MapEditor
         /// <summary>
         /// Fills the SC2Property named "_" + each child's tag: a scalar from the child's value
         /// attribute, a list of an enum from its index attribute, but for a flag cleared with
-        /// value="0", and a list of a class with one item per child. A list is created when null and added to otherwise. Values are set
-        /// without SetData, so parsed values do not read as changed.
+        /// value="0", and a list of a class with one item per child. A list is created when null
+        /// and added to otherwise. Values are set without SetData, so parsed values do not read as
+        /// changed.
         /// </summary>
         public void parseElement(XmlElement data)
         {
