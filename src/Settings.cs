@@ -178,18 +178,18 @@ public class Settings
             XmlSerializer serializer = new XmlSerializer(typeof(Settings));
             using (TextReader textReader = new StreamReader(path))
             {
-                Settings StarCraft2Data = (Settings)serializer.Deserialize(textReader);
+                Settings LoadedSettings = (Settings)serializer.Deserialize(textReader);
                 textReader.Close();
-                StarCraft2Data._settings_path = path;
-                return StarCraft2Data;
+                LoadedSettings._settings_path = path;
+                return LoadedSettings;
             }
         }
         catch
         {
-            Settings StarCraft2Data = new Settings();
-            StarCraft2Data._settings_path = path;
-            StarCraft2Data.Save();
-            return StarCraft2Data;
+            Settings DefaultSettings = new Settings();
+            DefaultSettings._settings_path = path;
+            DefaultSettings.Save();
+            return DefaultSettings;
         }
     }
 }

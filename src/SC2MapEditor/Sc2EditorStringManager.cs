@@ -109,12 +109,12 @@ namespace SC2MapEditor
         {
             for (; ; )
             {
-                string xml = Reader.ReadLine();
-                if (xml == null) break;
+                string Line = Reader.ReadLine();
+                if (Line == null) break;
                 // Blank lines and lines without '=' are skipped. For a repeated key the last line
                 // wins. The value is all after the first '=', further ones included.
-                if (xml == "" || !xml.Contains("=")) continue;
-                string[] Values = xml.Split(Utility.EqualsSplit, 2);
+                if (Line == "" || !Line.Contains("=")) continue;
+                string[] Values = Line.Split(Utility.EqualsSplit, 2);
                 if (!Data.ContainsKey(Values[0]))
                     Data[Values[0]] = new StringEntry(Values[0], Values[1]);
                 Data[Values[0]].Value = Values[1];

@@ -1487,17 +1487,17 @@ namespace SC2MapEditor
                     || property.PropertyType == typeof(float))
                 {
                     XmlElement node = doc.CreateElement(property.Name.Substring(1));
-                    XmlAttribute nodea = doc.CreateAttribute("value");
-                    nodea.Value = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
-                    node.Attributes.Append(nodea);
+                    XmlAttribute attribute = doc.CreateAttribute("value");
+                    attribute.Value = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                    node.Attributes.Append(attribute);
                     unit.AppendChild(node);
                 }
                 else if (typeof(Enum).IsAssignableFrom(property.PropertyType))
                 {
                     XmlElement node = doc.CreateElement(property.Name.Substring(1));
-                    XmlAttribute nodea = doc.CreateAttribute("value");
-                    nodea.Value = Enum.GetName(property.PropertyType, property.GetValue(this, null));
-                    node.Attributes.Append(nodea);
+                    XmlAttribute attribute = doc.CreateAttribute("value");
+                    attribute.Value = Enum.GetName(property.PropertyType, property.GetValue(this, null));
+                    node.Attributes.Append(attribute);
                     unit.AppendChild(node);
                 }
                 else if (property.PropertyType.IsGenericType)
@@ -1507,12 +1507,12 @@ namespace SC2MapEditor
                     foreach (Object item in list)
                     {
                         XmlElement node = doc.CreateElement(property.Name.Substring(1));
-                        XmlAttribute nodea = doc.CreateAttribute("index");
-                        nodea.Value = Enum.GetName(itemtype, item);
-                        node.Attributes.Append(nodea);
-                        nodea = doc.CreateAttribute("value");
-                        nodea.Value = "1";
-                        node.Attributes.Append(nodea);
+                        XmlAttribute attribute = doc.CreateAttribute("index");
+                        attribute.Value = Enum.GetName(itemtype, item);
+                        node.Attributes.Append(attribute);
+                        attribute = doc.CreateAttribute("value");
+                        attribute.Value = "1";
+                        node.Attributes.Append(attribute);
                         unit.AppendChild(node);
                     }
                     // flags cleared in the source with value 0 stay cleared unless set again
