@@ -643,8 +643,8 @@ using SC2MapEditor;
                 case "Point":
                     XmlAttribute name = Doc.GetDocument().CreateAttribute("name");
                     NewNode.Attributes.Append(name);
-                    XmlAttribute flag = Doc.GetDocument().CreateAttribute("type");
-                    NewNode.Attributes.Append(flag);
+                    XmlAttribute pointType = Doc.GetDocument().CreateAttribute("type");
+                    NewNode.Attributes.Append(pointType);
                     break;
             }
             XmlAttribute position = Doc.GetDocument().CreateAttribute("position");
