@@ -610,8 +610,6 @@ using SC2MapEditor;
 
         static public Sc2EditorTreeNode GetGenericNode(XmlNode DataNode, string DataName)
         {
-            string ID = DataNode.Attributes["id"].Value;
-            Sc2EditorXmlDocument Doc = SC2MapEditor.EditorForm.GetForm().CurrentMap.GetGameData(DataName);
             Sc2EditorTreeNode Node = new Sc2EditorTreeNode(DataName, DataNode.Name + " " + DataNode.Attributes["id"].Value);
 
             return Node;

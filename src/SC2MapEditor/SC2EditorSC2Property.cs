@@ -36,7 +36,7 @@ namespace SC2MapEditor
             // shows empty. Other wrapped reference types fall through to the base conversion.
             if (destinationType == typeof(string) && value is SC2PropertyInterface)
             {
-                SC2PropertyInterface si = ((SC2PropertyInterface)value);
+                SC2PropertyInterface si = (SC2PropertyInterface)value;
                 if (si.GetData() != null)
                 {
                     if (si.GetData().GetType().IsValueType || si.GetData().GetType() == typeof(string))
@@ -59,7 +59,7 @@ namespace SC2MapEditor
             {
                 try
                 {
-                    string s = ((string)value);
+                    string s = (string)value;
                     object t = Activator.CreateInstance(context.PropertyDescriptor.PropertyType);
                     SC2PropertyInterface si = (SC2PropertyInterface)t;
                     Type type = context.PropertyDescriptor.PropertyType.GetGenericArguments()[0]; //hard coded? Hell YEAH
@@ -85,7 +85,7 @@ namespace SC2MapEditor
                 }
                 catch
                 {
-                    throw new ArgumentException("Can not convert '" + (string)value + "' to type SC2Property");
+                    throw new ArgumentException("Can not convert '" + value + "' to type SC2Property");
                 }
             }
             return base.ConvertFrom(context, culture, value);
@@ -115,7 +115,7 @@ namespace SC2MapEditor
                 if (argtype.IsGenericType && argtype.GetGenericTypeDefinition().Equals(typeof(Nullable<>)))
                     argtype = argtype.GetGenericArguments()[0];
                 if (argtype.IsByRef) {
-                    return TypeDescriptor.GetProperties(argtype).Count > 0 ? true : false;
+                    return TypeDescriptor.GetProperties(argtype).Count > 0;
                 }
                 return false;
             }
@@ -173,8 +173,7 @@ namespace SC2MapEditor
                         Members.Add(name);
                     }
 
-                    TypeConverter.StandardValuesCollection svc = new TypeConverter.StandardValuesCollection(Members);
-                    return svc;   
+                    return new TypeConverter.StandardValuesCollection(Members);
                 }
             }
             return base.GetStandardValues(context);
