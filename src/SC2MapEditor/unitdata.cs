@@ -186,7 +186,6 @@ namespace SC2MapEditor
             get { return _TechAlias_; }
             set { _TechAlias_ = value; }
         }
-        [Editor(typeof(SC2PropertyEditor), typeof(UITypeEditor))]
         [Editor(typeof(SC2PropertyEditor), typeof(UITypeEditor)), Category(" ")]
         public SC2Property<string> _Name
         {
@@ -227,7 +226,6 @@ namespace SC2MapEditor
             set { _Facing_ = value; }
         }
         [Category(" "), Editor(typeof(SC2PropertyEditor), typeof(UITypeEditor))]
-        [Editor(typeof(SC2PropertyEditor), typeof(UITypeEditor))]
         public SC2Property<UnitRace?> _Race
         {
             get { return _Race_; }
