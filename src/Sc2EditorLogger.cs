@@ -7,7 +7,7 @@ public enum LogLevel : int
 }
 public static class Sc2EditorLogger
 {
-    static int _level = 1;
+    static int _level = (int)LogLevel.FullDebug;
     public static int Level
     {
         get
